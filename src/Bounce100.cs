@@ -1,0 +1,4 @@
+public static class Bounce100
+{
+    public const string leaderboard_bounce100 = "LEADERBOARD_ID_PLACEHOLDER";
+}

@@ -1,0 +1,40 @@
+public class K_LanguageTextLibrary {
+
+	public static string[,] text = new string[,] 
+	{
+		{ "NewRecord", "新紀錄", "New Record" },
+		{ "GameOver", "遊戲結束", "Game Over" },
+		{ "SelectClassic", "普通型癌細胞\n在癌細胞擴散全身時將它們消滅", "Common type of cancer cells.\nThey destroy cancer cells as they spread throughout the body." },
+		{ "SelectHard", "增加治療型癌細胞\n使所有癌細胞加速生長", "Increase the treatment of cancer cells.\nAccelerate the growth of all cancer cells." },
+		{ "SelectHell", "除了增加治療型癌細胞外\n增加防禦型癌細胞\n他會隨機獲得某個細胞的屬性\n並使自己對此屬性的攻擊無效", "In addition to adding therapeutic cancer cells.\nIncrease defensive cancer cells.\nHe will get the properties of a cell randomly.\nAnd make their own attacks on this attribute is invalid." },
+		{ "StageVictory", "勝利", "Victory" },
+		{ "EndlessHighestWave", "最高紀錄", "Record" },
+		{ "Teach_Title", "細胞屬性技能", "Cell attribute skills" },
+		{ "Teach_Attack", "攻擊力", "Attack" },
+		{ "Teach_0_0", "遊戲方式", "Game mode" },
+		{ "Teach_0_1", "連接相同細胞對癌細胞進行攻擊", "Connect the same cells to attack cancer cells" },
+		{ "Teach_0_2", "小心避開排斥細胞", "Carefully avoid rejection of cells" },
+		{ "Teach_0_3", "相同細胞全連接時攻擊力2倍並累積必殺能量", "The cells are all connected double of attack\npower and accumulate energy" },
+		{ "Teach_1_0", "水", "Water" },
+		{ "Teach_1_1", "排斥: 木", "Repulsion\nWood" },
+		{ "Teach_1_2", "能力: 冰凍目標", "Ability: Frozen target" },
+		{ "Teach_1_3", "獲得金幣後細胞可升級強化", "Get gold coins after cell upgrade\ncan be enhanced" },
+		{ "Teach_1_4", "冰凍回合上限", "Frozen bout ceiling" },
+		{ "Teach_2_0", "火", "Fire" },
+		{ "Teach_2_1", "排斥: 水", "Repulsion\nWater" },
+		{ "Teach_2_2", "能力: 範圍火燄攻擊", "Ability: Range Flame attack" },
+		{ "Teach_2_3", "範圍火焰攻擊力", "Range of flame attack power" },
+		{ "Teach_3_0", "木", "Wood" },
+		{ "Teach_3_1", "排斥: 火", "Repulsion\nFire" },
+		{ "Teach_3_2", "能力: 單體額外傷害", "Ability: single additional damage" },
+		{ "Teach_3_3", "額外攻擊力", "Extra attack power" },
+		{ "Teach_4_0", "光", "Light" },
+		{ "Teach_4_1", "排斥: 暗", "Repulsion\nDark" },
+		{ "Teach_4_2", "能力: 十字無限距離攻擊", "Ability: Cross unlimited distance attack" },
+		{ "Teach_4_3", "十字雷電攻擊力", "Cross electric attack power" },
+		{ "Teach_5_0", "暗", "Dark" },
+		{ "Teach_5_1", "排斥: 光", "Repulsion\nLight" },
+		{ "Teach_5_2", "能力: 排斥細胞防護罩", "Ability: repel cell defense cover" },
+		{ "Teach_5_3", "防護護罩次數上限", "Cover the maximum number of times" }
+	};
+}

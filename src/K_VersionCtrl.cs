@@ -1,0 +1,51 @@
+using System.Collections;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using ZaltaRex.String;
+
+public class K_VersionCtrl : MonoBehaviour {
+	public GameObject versionPanel;
+
+    public void InspectVersion(Action callback) {
+        StartCoroutine(IE_Download(callback));
+    }
+
+    private IEnumerator IE_Download(Action callback) {
+        WWW www = new WWW(string.Empty.ChangeDownloadUrl());
+
+        yield return www;
+
+        SVersion version = JsonUtility.FromJson<SVersion>(www.text);
+        bool isUpdate = false;
+        // Platforms other than Android and iOS keep isUpdate false, so the callback runs.
+        switch (Application.platform) {
+            case RuntimePlatform.Android:
+                // The update panel shows when the downloaded code is 18 or lower.
+                if (18 >= version.obj.AndroidVersionCode) {
+                    isUpdate = true;
+                }
+                break;
+
+            case RuntimePlatform.IPhonePlayer:
+                if (18 >= version.obj.IOSVersionCode) {
+                    isUpdate = true;
+                }
+                break;
+        }
+
+        // The callback runs only when no update is needed. When the panel is shown, the callback
+        // is never called.
+        if (isUpdate) {
+			versionPanel.SetActive(true);
+        } else {
+            callback();
+        }
+
+        StopAllCoroutines();
+    }
+
+    public void OnPlatformUpdateBtn() {
+        Application.OpenURL(string.Empty);
+    }
+}

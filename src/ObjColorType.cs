@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum ObjColorType
+{
+    Red,
+    Yellow,
+    Blue,
+    Green,
+    Purple,
+}
