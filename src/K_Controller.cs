@@ -35,6 +35,7 @@ public class K_Controller : MonoBehaviour
 
         Application.targetFrameRate = K_Data.Fps;
 
+        K_ClientData.instance.Load();
 
         K_AudioManager.Initial();
         K_LoginAudioManager.Initial();

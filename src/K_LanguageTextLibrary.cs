@@ -35,6 +35,14 @@ public class K_LanguageTextLibrary {
 		{ "Teach_5_0", "暗", "Dark" },
 		{ "Teach_5_1", "排斥: 光", "Repulsion\nLight" },
 		{ "Teach_5_2", "能力: 排斥細胞防護罩", "Ability: repel cell defense cover" },
-		{ "Teach_5_3", "防護護罩次數上限", "Cover the maximum number of times" }
+		{ "Teach_5_3", "防護護罩次數上限", "Cover the maximum number of times" },
+		{ "SaveConfirm", "確定要將遊戲資料存到雲端嗎？", "Save your game data to the cloud?" },
+		{ "LoadConfirm", "確定要從雲端讀取遊戲資料嗎？\n目前的資料將被覆蓋", "Load your game data from the cloud?\nYour current data will be replaced." },
+		{ "Save", "存檔中...", "Saving..." },
+		{ "Load", "讀檔中...", "Loading..." },
+		{ "SaveOK", "存檔完成", "Saved" },
+		{ "LoadOK", "讀檔完成", "Loaded" },
+		{ "SaveDateTime", "最後存檔時間", "Last saved" },
+		{ "SaveDateTimeNot", "尚未存檔", "Not saved yet" }
 	};
 }

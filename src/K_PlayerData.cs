@@ -91,7 +91,7 @@ public class K_PlayerData {
 			K_ClientData.instance.Save();
 			if (finish > 0)
 			{
-				K_GPGController.Leaderboard("YOUR_LEADERBOARD_ID", finish);
+				K_GPGController.Leaderboard(Bounce100.leaderboard_bounce100, finish);
 			}
 			return true;
 		}

@@ -12,7 +12,7 @@ public class K_VersionCtrl : MonoBehaviour {
     }
 
     private IEnumerator IE_Download(Action callback) {
-        WWW www = new WWW(string.Empty.ChangeDownloadUrl());
+        WWW www = new WWW(K_Data.VersionUrl.ChangeDownloadUrl());
 
         yield return www;
 
@@ -21,14 +21,14 @@ public class K_VersionCtrl : MonoBehaviour {
         // Platforms other than Android and iOS keep isUpdate false, so the callback runs.
         switch (Application.platform) {
             case RuntimePlatform.Android:
-                // The update panel shows when the downloaded code is 18 or lower.
-                if (18 >= version.obj.AndroidVersionCode) {
+                // The update panel shows when the downloaded code is higher than the app's own (18).
+                if (version.obj.AndroidVersionCode > 18) {
                     isUpdate = true;
                 }
                 break;
 
             case RuntimePlatform.IPhonePlayer:
-                if (18 >= version.obj.IOSVersionCode) {
+                if (version.obj.IOSVersionCode > 18) {
                     isUpdate = true;
                 }
                 break;
@@ -46,6 +46,6 @@ public class K_VersionCtrl : MonoBehaviour {
     }
 
     public void OnPlatformUpdateBtn() {
-        Application.OpenURL(string.Empty);
+        Application.OpenURL(K_Data.PlatformUrl);
     }
 }

@@ -7,11 +7,12 @@ public class TestGPGCtrl : MonoBehaviour {
     public GameObject content;
 
     /// <summary>
-    /// The object destroys itself on Awake, so this test panel and its handlers do not stay in the
-    /// scene.
+    /// With isTest off, the object destroys itself on Awake, so this test panel and its handlers do
+    /// not stay in the scene.
     /// </summary>
     void Awake() {
-        Destroy(gameObject);
+        if (!isTest)
+            Destroy(gameObject);
     }
 
     public void OnHideBtn() {
