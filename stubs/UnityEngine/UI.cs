@@ -14,7 +14,8 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        private float mFillAmount = 1;
+        public float fillAmount { get { return mFillAmount; } set { mFillAmount = System.Math.Clamp(value, 0, 1); } }
 
         internal bool Contains(Vector2 point)
         {
