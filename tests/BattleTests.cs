@@ -57,6 +57,8 @@ public class BattleTests : GameTest
         Host.Wait(1.6f);
         Assert.Equal("TryIt", teach.state);
         Assert.True(Active("TeachingTryIt"));
+        Assert.Contains(1.125f, FloorXs("Yellow"));
+        Assert.False(Logged("Sound: GameOver"));
         game.OnTeachTryIt();
         Assert.False(Active("Teach"));
         Assert.True(game.iceCubeCtrl.body2D.simulated);
