@@ -38,6 +38,7 @@ public class BootTests : GameTest
         Assert.True(Logged("Error: Coroutine of K_AssetBundleCtrl stopped"));
         Assert.False(Active("EnterGameBtn"));
         Assert.False(Active("PropagandaCtrl"));
+        Host.log.Clear();
     }
 
     [Fact]

@@ -84,9 +84,12 @@ public abstract class GameTest : IDisposable
         return condition();
     }
 
+    // An exception that the engine logged fails the test, unless the test cleared the log.
     public void Dispose()
     {
+        string[] faults = Host.log.Where(l => l.StartsWith("Error: ") && l.Contains("Exception")).ToArray();
         Host.Reset();
         Directory.Delete(dir, true);
+        Assert.Empty(faults);
     }
 }
