@@ -27,12 +27,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1;
-        private readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
         // The stand-in's own: the state last played.
         public string state { get; private set; }
         public void Play(string stateName) { state = stateName; }
-        public void SetFloat(string name, float value) { mFloats[name] = value; }
-        public float GetFloat(string name) { return mFloats.TryGetValue(name, out float v) ? v : 0; }
+        // Parameters only drive the animations, which the stand-in does not play.
+        public void SetFloat(string name, float value) { }
     }
 
     public class SpriteRenderer : Behaviour
@@ -55,10 +54,9 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { texture = texture, name = texture.name };
         }
     }
 

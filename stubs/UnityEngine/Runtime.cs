@@ -72,7 +72,6 @@ namespace UnityEngine
     {
         Android,
         IPhonePlayer,
-        LinuxPlayer,
     }
 
     public static class Application
