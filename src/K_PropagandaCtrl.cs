@@ -15,11 +15,8 @@ public class K_PropagandaCtrl : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        if (mIsDownload)
-            return;
-
-        mIsDownload = true;
-        StartCoroutine(IE_Download());
+        if (!mIsDownload)
+            StartCoroutine(IE_Download());
     }
 
     public void Hide()
@@ -37,7 +34,8 @@ public class K_PropagandaCtrl : MonoBehaviour
 
         mData = JsonUtility.FromJson<SPropaganda>(www.text);
 
-        for (int i = 0; i < mData.obj.Length; i++)
+        //隱藏時中斷的下載，從未建立的圖示繼續
+        for (int i = transform.childCount; i < mData.obj.Length; i++)
         {
             WWW wwwIcon = new WWW(IconUrl + mData.obj[i].iconId);
 
@@ -50,6 +48,8 @@ public class K_PropagandaCtrl : MonoBehaviour
             Image image = iconObj.AddComponent<Image>();
             image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100f);
         }
+
+        mIsDownload = true;
     }
     #endregion
 

@@ -53,6 +53,7 @@ public class BootTests : GameTest
         Assert.False(Active("PropagandaCtrl"));
         Assert.True(WaitFor(() => Active("PropagandaCtrl")));
         Assert.True(Logged("Sound: GameOver"));
+        Assert.True(WaitFor(() => Find("PropagandaCtrl").transform.childCount == 2, 1));
     }
 
     [Fact]
