@@ -10,6 +10,7 @@ namespace UnityEngine
     public class WWW
     {
         private readonly int mStartFrame;
+        private readonly string mFile;
         public string url { get; }
         public byte[] bytes { get; }
         public string error { get; }
@@ -18,9 +19,9 @@ namespace UnityEngine
         {
             this.url = url;
             mStartFrame = Host.frameCount;
-            string file = url.Substring(url.LastIndexOfAny(new[] { '/', '=' }) + 1);
-            string path = Path.Combine(Environment.GetEnvironmentVariable("WWW_FOLDER") ?? "www", file);
-            if (file.Length > 0 && File.Exists(path)) bytes = File.ReadAllBytes(path);
+            mFile = url.Substring(url.LastIndexOfAny(new[] { '/', '=' }) + 1);
+            string path = Path.Combine(Environment.GetEnvironmentVariable("WWW_FOLDER") ?? "www", mFile);
+            if (mFile.Length > 0 && File.Exists(path)) bytes = File.ReadAllBytes(path);
             else
             {
                 error = "404 Not Found";
@@ -40,10 +41,9 @@ namespace UnityEngine
         {
             get
             {
-                string name = url.Substring(url.LastIndexOfAny(new[] { '/', '=' }) + 1);
-                if (bytes == null || bytes.Length < 24 || bytes[1] != 'P') return new Texture2D(8, 8) { name = name };
+                if (bytes == null || bytes.Length < 24 || bytes[1] != 'P') return new Texture2D(8, 8) { name = mFile };
                 int Read(int at) { return bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3]; }
-                return new Texture2D(Read(16), Read(20)) { name = name };
+                return new Texture2D(Read(16), Read(20)) { name = mFile };
             }
         }
     }
