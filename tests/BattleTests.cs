@@ -152,6 +152,15 @@ public class BattleTests : GameTest
         return Host.ActiveObjects().FirstOrDefault(o => o.tag == name);
     }
 
+    // A run in which the cube waits out of play, so that it lives until a pickup comes.
+    private static GameController PlayWithTheCubeOutOfPlay()
+    {
+        GameController game = Battle();
+        game.OnPlayBtn();
+        game.iceCubeCtrl.body2D.simulated = false;
+        return game;
+    }
+
     private static void Hit(IceCubeCtrl cube, GameObject target)
     {
         cube.body2D.simulated = true;
@@ -163,10 +172,8 @@ public class BattleTests : GameTest
     [Fact]
     public void B5_Pickups_HpFrom5sEvery10s_BulletsFrom8sEvery5sOnceAFinishIsScored()
     {
-        GameController game = Battle();
-        game.OnPlayBtn();
+        GameController game = PlayWithTheCubeOutOfPlay();
         IceCubeCtrl cube = game.iceCubeCtrl;
-        cube.body2D.simulated = false;
         Host.Wait(4.9f);
         Assert.Null(Pickup("Hp"));
         Host.Wait(0.2f);
@@ -192,10 +199,8 @@ public class BattleTests : GameTest
     [Fact]
     public void B6_Finish_Past100Jumps_CountBackTo10_EffectFliesToTheFinishText()
     {
-        GameController game = Battle();
-        game.OnPlayBtn();
+        GameController game = PlayWithTheCubeOutOfPlay();
         IceCubeCtrl cube = game.iceCubeCtrl;
-        cube.body2D.simulated = false;
         Assert.True(WaitFor(() => Pickup("Hp") != null));
         GameObject hp = Pickup("Hp");
         game.GetHp(hp.transform).Set(95);
