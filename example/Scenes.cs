@@ -145,7 +145,6 @@ public static class Scenes
         var cube = Obj("IceCube", null, 0, 4);
         game.iceCubeCtrl = cube.AddComponent<IceCubeCtrl>();
         game.iceCubeCtrl.body2D = cube.AddComponent<Rigidbody2D>();
-        game.iceCubeCtrl.body2D.gravityScale = 0.8f;
         cube.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         game.iceCubeCtrl.spriteRenderer = cube.AddComponent<SpriteRenderer>();
         game.iceCubeCtrl.jumpCountText = UI<TextMeshProUGUI>("JumpCountText", canvas, 0, 0);

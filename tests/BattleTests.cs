@@ -62,6 +62,11 @@ public class BattleTests : GameTest
         game.OnTeachTryIt();
         Assert.False(Active("Teach"));
         Assert.True(game.iceCubeCtrl.body2D.simulated);
+        int corrects = Host.log.Count(l => l == "Sound: FloorCorrect");
+        Host.Wait(2);
+        Assert.Equal(corrects + 1, Host.log.Count(l => l == "Sound: FloorCorrect"));
+        Assert.Equal("Combo 4", game.iceCubeCtrl.comboText.text);
+        Assert.False(Logged("Sound: GameOver"));
 
         Restart();
         Load("Battle");

@@ -17,14 +17,16 @@ namespace UnityEngine
         private Vector2 mForce;
         private float mTorque;
 
-        // A force acts over the next step, as with ForceMode2D.Force.
+        // The engine's fixed physics step: a force acts over one such step, as with ForceMode2D.Force.
+        private const float FixedStep = 0.02f;
+
         public void AddForce(Vector2 force) { mForce += force; }
         public void AddTorque(float torque) { mTorque += torque; }
 
         internal void Step(float dt)
         {
-            velocity += (new Vector2(0, Physics2D.gravity * gravityScale) + mForce * (1 / mass)) * dt;
-            angularVelocity += mTorque / mass * dt;
+            velocity += new Vector2(0, Physics2D.gravity * gravityScale) * dt + mForce * (FixedStep / mass);
+            angularVelocity += mTorque / mass * FixedStep;
             rotation += angularVelocity * dt;
             mForce = Vector2.zero;
             mTorque = 0;
