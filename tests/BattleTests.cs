@@ -62,9 +62,9 @@ public class BattleTests : GameTest
         game.OnTeachTryIt();
         Assert.False(Active("Teach"));
         Assert.True(game.iceCubeCtrl.body2D.simulated);
-        int corrects = Host.log.Count(l => l == "Sound: FloorCorrect");
+        int corrects = Count("Sound: FloorCorrect");
         Host.Wait(2);
-        Assert.Equal(corrects + 1, Host.log.Count(l => l == "Sound: FloorCorrect"));
+        Assert.Equal(corrects + 1, Count("Sound: FloorCorrect"));
         Assert.Equal("Combo 4", game.iceCubeCtrl.comboText.text);
         Assert.False(Logged("Sound: GameOver"));
 
@@ -93,10 +93,10 @@ public class BattleTests : GameTest
         Assert.Equal("8", Text("JumpCountText"));
         for (int i = 0; i < 8; i++) Host.Tap(200);
         Assert.Equal("0", Text("JumpCountText"));
-        int jumps = Host.log.Count(l => l == "Sound: Jump");
+        int jumps = Count("Sound: Jump");
         Host.Tap(700);
         Assert.Equal("0", Text("JumpCountText"));
-        Assert.Equal(jumps, Host.log.Count(l => l == "Sound: Jump"));
+        Assert.Equal(jumps, Count("Sound: Jump"));
     }
 
     // Puts the cube on a floor of its own colour (or of another) with no other floor in its column, and

@@ -103,8 +103,6 @@ public class BootTests : GameTest
         Assert.Equal("OpenURL: https://play.google.com/store/apps/details?id=GAME_B", Host.log.Last());
     }
 
-    private static int Count(string line) { return Host.log.Count(l => l == line); }
-
     [Fact]
     public void L6_Ads_BannerHiddenInPlayShownAtGameOver_InterstitialAtTheSecond_NoneAfterBuying()
     {

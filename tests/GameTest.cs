@@ -72,6 +72,7 @@ public abstract class GameTest : IDisposable
         return go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<UnityEngine.UI.Text>().text;
     }
     protected static bool Logged(string line) { return Host.log.Any(l => l.Contains(line)); }
+    protected static int Count(string line) { return Host.log.Count(l => l == line); }
 
     // Frames until the condition holds, at most the given seconds.
     protected static bool WaitFor(Func<bool> condition, float seconds = 10)
