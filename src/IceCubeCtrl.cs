@@ -53,12 +53,12 @@ public class IceCubeCtrl : MonoBehaviour
         //按下
         if (Input.GetMouseButtonDown(0))
         {
-            //螢幕位置X小於等於450
-            if (Input.mousePosition.x <= 450)
+            //螢幕位置X小於等於螢幕寬度一半
+            if (Input.mousePosition.x <= Screen.width / 2)
             {
                 JumpLeft();
             }
-            //螢幕位置X大於450
+            //螢幕位置X大於螢幕寬度一半
             else
             {
                 JumpRight();

@@ -25,6 +25,7 @@ public class K_AdmobCtrl : MonoBehaviour
         mBannerView.Hide();
 
         mInterstitial = new InterstitialAd(K_Data.InterstitialAdUnitId);
+        mInterstitial.OnAdClosed += onInterstitialAdClosed;
         mRequest = new AdRequest.Builder().Build();
         mInterstitial.LoadAd(mRequest);
 
@@ -37,6 +38,7 @@ public class K_AdmobCtrl : MonoBehaviour
     public void BuyAdmob()
     {
         mIsBuyNoAdmob = true;
+        mBannerView.Hide();
     }
 
     public void ShowBanner()
@@ -68,6 +70,7 @@ public class K_AdmobCtrl : MonoBehaviour
             if (mInterstitial.IsLoaded())
             {
                 mInterstitial.Show();
+                mInterstitialAdCount = 0;
             }
         }
     }
@@ -91,6 +94,15 @@ public class K_AdmobCtrl : MonoBehaviour
         AdRequest request = new AdRequest.Builder().Build();
 
         mRewardBasedVideoAd.LoadAd(request, K_Data.RewardBasedVideoAdAdUnitId);
+    }
+
+    //插頁廣告只能用一次，關閉後換新的
+    public void onInterstitialAdClosed(object sender, EventArgs ea)
+    {
+        mInterstitial.Destroy();
+        mInterstitial = new InterstitialAd(K_Data.InterstitialAdUnitId);
+        mInterstitial.OnAdClosed += onInterstitialAdClosed;
+        mInterstitial.LoadAd(new AdRequest.Builder().Build());
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)

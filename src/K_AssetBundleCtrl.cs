@@ -33,15 +33,32 @@ public class K_AssetBundleCtrl : MonoBehaviour
             mWWW = new WWW(mUrl);
             yield return mWWW;
 
+            //下載失敗: 停止，下次可重新下載
+            if (!string.IsNullOrEmpty(mWWW.error))
+            {
+                isDownloadEnd = false;
+                yield break;
+            }
+
             //string解析
             K_AssetBundleData assetBundleData = JsonUtility.FromJson<K_AssetBundleData>(mWWW.text);
+            mWWW.Dispose();
 
             //AssetBundleManifest
             mUrl = SetString.ChangeDownloadUrl(assetBundleData.manifestUrl);
             mWWW = new WWW(mUrl);
             yield return mWWW;
 
+            //下載失敗: 停止，下次可重新下載
+            if (!string.IsNullOrEmpty(mWWW.error))
+            {
+                isDownloadEnd = false;
+                yield break;
+            }
+
             AssetBundleManifest abm = mWWW.assetBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
+            mWWW.assetBundle.Unload(false);
+            mWWW.Dispose();
 
             for (int i = 0; i < assetBundleData.obj.Length; i++)
             {
@@ -72,6 +89,7 @@ public class K_AssetBundleCtrl : MonoBehaviour
                 yield return www;
 
                 assetBundleDic.Add(assetBundleData.obj[i].name, www.assetBundle);
+                www.Dispose();
             }
         }
 

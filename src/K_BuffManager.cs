@@ -72,8 +72,12 @@ public class K_BuffManager
         {
             if (mIsOnly)
             {
-                mIsEffectEnable = false;
-                mOnlyEffect.SetActive(false);
+                //最後一個Buff結束才關閉共用特效
+                if (mList.Count == 1)
+                {
+                    mIsEffectEnable = false;
+                    mOnlyEffect.SetActive(false);
+                }
             }
             else
             {

@@ -36,6 +36,7 @@ public class K_ClientData
     public void InitialPlayerData()
     {
         playerData = new K_PlayerData();
+        K_PlayerData.instance = playerData;
         Save();
     }
 

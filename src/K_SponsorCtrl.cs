@@ -19,6 +19,7 @@ public class K_SponsorCtrl : MonoBehaviour {
 
         // JsonUtility fills the top-level "obj" array; each entry carries iconUrl, pos and scale.
         K_SponsorData data = JsonUtility.FromJson<K_SponsorData>(wwwSponsor.text);
+        wwwSponsor.Dispose();
         if (data != null) {
             if (data.obj.Length > 0) {
                 for (int i = 0; i < data.obj.Length; i++) {
@@ -29,6 +30,7 @@ public class K_SponsorCtrl : MonoBehaviour {
 
                     Texture2D texture = wwwIcon.texture;
                     CreateIcon(texture, data.obj[i].pos, data.obj[i].scale);
+                    wwwIcon.Dispose();
                 }
             }
         }

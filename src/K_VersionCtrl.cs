@@ -16,7 +16,8 @@ public class K_VersionCtrl : MonoBehaviour {
 
         yield return www;
 
-        SVersion version = JsonUtility.FromJson<SVersion>(www.text);
+        // A failed download is not parsed: its version stays 0, so the callback runs.
+        SVersion version = string.IsNullOrEmpty(www.error) ? JsonUtility.FromJson<SVersion>(www.text) : new SVersion();
         bool isUpdate = false;
         // Platforms other than Android and iOS keep isUpdate false, so the callback runs.
         switch (Application.platform) {

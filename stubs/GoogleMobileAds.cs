@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads: ads load at once; showing and hiding print. A shown
-// interstitial is spent; a rewarded video's Show raises OnAdRewarded, then OnAdClosed.
+// interstitial is spent and raises OnAdClosed; a rewarded video's Show raises OnAdRewarded, then
+// OnAdClosed.
 using System;
 using UnityEngine;
 
@@ -41,6 +42,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private bool mLoaded;
+        public event EventHandler<EventArgs> OnAdClosed;
         public InterstitialAd(string adUnitId) { }
         public void LoadAd(AdRequest request) { mLoaded = true; }
         public bool IsLoaded() { return mLoaded; }
@@ -48,7 +50,9 @@ namespace GoogleMobileAds.Api
         {
             mLoaded = false;
             Debug.Log("Ad: interstitial shown");
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+        public void Destroy() { mLoaded = false; }
     }
 
     public class RewardBasedVideoAd

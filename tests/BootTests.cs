@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,16 +31,19 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void L1_AMissingDownloadFile_IsLogged_AndTheBootStopsThere()
+    public void L1_AMissingDownloadFile_IsLogged_TheBootStopsThere_AndALaterDownloadTriesAgain()
     {
         UseWww(WwwWith("MANIFEST_FILE_ID", null));
         Load("Boot");
         Host.Wait(5);
         Assert.True(Logged("WWW: no file for https://drive.google.com/uc?export=download&id=MANIFEST_FILE_ID"));
-        Assert.True(Logged("Error: Coroutine of K_AssetBundleCtrl stopped"));
         Assert.False(Active("EnterGameBtn"));
         Assert.False(Active("PropagandaCtrl"));
-        Host.log.Clear();
+        UseWww(Path.Combine(AppContext.BaseDirectory, "www"));
+        bool done = false;
+        Find("AssetBundleCtrl").GetComponent<K_AssetBundleCtrl>().StartDownLoad(() => done = true);
+        Assert.True(WaitFor(() => done));
+        Assert.Equal(2, K_AssetBundleCtrl.assetBundleDic.Count);
     }
 
     [Fact]
@@ -104,7 +109,7 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void L6_Ads_BannerHiddenInPlayShownAtGameOver_InterstitialAtTheSecond_NoneAfterBuying()
+    public void L6_Ads_BannerHiddenInPlayShownAtGameOver_InterstitialAtEverySecond_NoneAfterBuying()
     {
         K_ClientData.instance.SetTeach(true);
         Load("Boot", enterGame: true);
@@ -116,15 +121,21 @@ public class BootTests : GameTest
         Assert.False(Logged("Ad: interstitial shown"));
         GameController.instance.OnPlayBtn();
         Assert.True(WaitFor(() => Logged("Ad: interstitial shown")));
+        GameController.instance.OnPlayBtn();
+        Assert.True(WaitFor(() => Count("Sound: GameOver") == 3));
+        Assert.Equal(1, Count("Ad: interstitial shown"));
+        GameController.instance.OnPlayBtn();
+        Assert.True(WaitFor(() => Count("Ad: interstitial shown") == 2));
         bool rewarded = false;
         ads.ShowRewardBasedVideoAd(() => rewarded = true);
         Assert.True(rewarded);
         ads.BuyAdmob();
+        Assert.Equal("Ad: banner hidden", Host.log.Last());
         int banners = Count("Ad: banner shown") + Count("Ad: banner hidden");
         GameController.instance.OnPlayBtn();
-        Assert.True(WaitFor(() => Count("Sound: GameOver") == 3));
+        Assert.True(WaitFor(() => Count("Sound: GameOver") == 5));
         Assert.Equal(banners, Count("Ad: banner shown") + Count("Ad: banner hidden"));
-        Assert.Equal(1, Count("Ad: interstitial shown"));
+        Assert.Equal(2, Count("Ad: interstitial shown"));
     }
 
     [Fact]

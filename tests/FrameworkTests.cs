@@ -345,8 +345,9 @@ public class FrameworkTests : GameTest
         client.SetBuyNoAdmob();
         client.SetLanguage(Language.English);
         client.SetClipValue(0.4f);
-        client.playerData.recordFinish = 9;
+        K_PlayerData.instance.recordFinish = 9;
         client.InitialPlayerData();
+        client.SavePlayerData();
         client.Load();
         Assert.NotSame(client, K_ClientData.instance);
         Assert.True(K_ClientData.instance.isBuyNoAdmob);

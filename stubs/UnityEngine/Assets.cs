@@ -113,5 +113,6 @@ namespace UnityEngine
                 return mAssets.TryGetValue(name, out string list) ? new AssetBundleManifest(list) as T : null;
             return LoadAsset(name) as T;
         }
+        public void Unload(bool unloadAllLoadedObjects) { mAssets.Clear(); }
     }
 }

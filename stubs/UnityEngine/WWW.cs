@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW download: the setting WWW_FOLDER names a folder, and a URL names the
-// file after its last '/' or '='. A download takes four frames. Also WaitForSeconds,
-// AsyncOperation and SceneManager.
+// file after its last '/' or '='. A download takes four frames; Dispose drops what it read. Also
+// WaitForSeconds, AsyncOperation and SceneManager.
 using System;
 using System.IO;
 using System.Text;
@@ -12,7 +12,7 @@ namespace UnityEngine
         private readonly int mStartFrame;
         private readonly string mFile;
         public string url { get; }
-        public byte[] bytes { get; }
+        public byte[] bytes { get; private set; }
         public string error { get; }
 
         public WWW(string url)
@@ -28,6 +28,8 @@ namespace UnityEngine
                 Host.Print("WWW: no file for " + url);
             }
         }
+
+        public void Dispose() { bytes = null; }
 
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
 
