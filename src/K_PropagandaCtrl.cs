@@ -32,7 +32,11 @@ public class K_PropagandaCtrl : MonoBehaviour
 
         yield return www;
 
+        //下載失敗: 下次顯示時再下載
+        if (!string.IsNullOrEmpty(www.error)) yield break;
+
         mData = JsonUtility.FromJson<SPropaganda>(www.text);
+        www.Dispose();
 
         //隱藏時中斷的下載，從未建立的圖示繼續
         for (int i = transform.childCount; i < mData.obj.Length; i++)
@@ -42,6 +46,7 @@ public class K_PropagandaCtrl : MonoBehaviour
             yield return wwwIcon;
 
             Texture2D texture = wwwIcon.texture;
+            wwwIcon.Dispose();
             GameObject iconObj = new GameObject(mData.obj[i].gameId);
             iconObj.transform.SetParent(transform);
             iconObj.transform.DefaultTransform();

@@ -99,13 +99,20 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void L5_Propaganda_OneIconPerEntry_AClickOpensItsUrl()
+    public void L5_Propaganda_OneIconPerEntry_AClickOpensItsUrl_AFailedListShowsNone()
     {
         Load("Boot");
         Assert.True(WaitFor(() => Find("PropagandaCtrl")?.transform.childCount == 2));
         Assert.Equal(128, Find("GameB").GetComponent<Image>().sprite.texture.width);
         Find("PropagandaCtrl").GetComponent<K_PropagandaCtrl>().OnIconBtn(1);
         Assert.Equal("OpenURL: https://play.google.com/store/apps/details?id=GAME_B", Host.log.Last());
+
+        Restart();
+        UseWww(WwwWith("PROPAGANDA_FILE_ID", null));
+        Load("Boot");
+        Assert.True(WaitFor(() => Active("PropagandaCtrl")));
+        Host.Wait(1);
+        Assert.Equal(0, Find("PropagandaCtrl").transform.childCount);
     }
 
     [Fact]
