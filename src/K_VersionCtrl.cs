@@ -22,14 +22,14 @@ public class K_VersionCtrl : MonoBehaviour {
         // Platforms other than Android and iOS keep isUpdate false, so the callback runs.
         switch (Application.platform) {
             case RuntimePlatform.Android:
-                // The update panel shows when the downloaded code is higher than the app's own (18).
-                if (version.obj.AndroidVersionCode > 18) {
+                // The update panel shows when the downloaded code is higher than the app's own.
+                if (version.obj.AndroidVersionCode > K_Data.VersionCode) {
                     isUpdate = true;
                 }
                 break;
 
             case RuntimePlatform.IPhonePlayer:
-                if (version.obj.IOSVersionCode > 18) {
+                if (version.obj.IOSVersionCode > K_Data.VersionCode) {
                     isUpdate = true;
                 }
                 break;
