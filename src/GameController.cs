@@ -262,9 +262,7 @@ public class GameController : MonoBehaviour
     }
     private string GetTime(double time)
     {
-        TimeSpan t;
-        t = new TimeSpan();
-        t = TimeSpan.FromSeconds(time);
+        TimeSpan t = TimeSpan.FromSeconds(time);
         return string.Format("{0}:{1}:{2}", t.Hours.ToString("00"), t.Minutes.ToString("00"), t.Seconds.ToString("00"));
     }
 
@@ -494,16 +492,16 @@ public class GameController : MonoBehaviour
 
         int count = 1 + mFinish / 10;
 
-        if (count > 3)
-            count = 3;
+        if (count > BulletAmountMax)
+            count = BulletAmountMax;
 
-        List<float> floorPosXList = new List<float>(this.bulletPosXList);
+        List<float> posXList = new List<float>(bulletPosXList);
 
         for (int i = 0; i < count; i++)
         {
-            int indexPosX = UnityEngine.Random.Range(0, floorPosXList.Count);
-            float posX = floorPosXList.ToArray()[indexPosX];
-            floorPosXList.Remove(posX);
+            int indexPosX = UnityEngine.Random.Range(0, posXList.Count);
+            float posX = posXList[indexPosX];
+            posXList.Remove(posX);
             Vector2 pos = new Vector2(posX, LowestPositionY);
 
             Transform trans = mOtherPR.Use((int)ObjType.Bullet, pos).transform;
@@ -596,7 +594,7 @@ public class GameController : MonoBehaviour
         {
             AddSpeed();
 
-            K_EffectController.UseEffect(K_EffectType.FinishEnd, Camera.main.ScreenToWorldPoint(finishText.transform.position + new Vector3(0, 0, CreateHpTime)));
+            K_EffectController.UseEffect(K_EffectType.FinishEnd, Camera.main.ScreenToWorldPoint(finishText.transform.position + new Vector3(0, 0, 10)));
         }
     }
 
