@@ -107,7 +107,7 @@ public class IceCubeCtrl : MonoBehaviour
         if (IsJump())
         {
             // 設定力量
-            body2D.AddForce((Vector2)(Vector3.up * upPower + Vector3.left * leftRightPower));
+            body2D.AddForce(Vector3.up * upPower + Vector3.left * leftRightPower);
             body2D.AddTorque(10);
 
             //使用特效
@@ -122,7 +122,7 @@ public class IceCubeCtrl : MonoBehaviour
         if (IsJump())
         {
             // 設定力量
-            body2D.AddForce((Vector2)(Vector3.up * upPower + Vector3.right * leftRightPower));
+            body2D.AddForce(Vector3.up * upPower + Vector3.right * leftRightPower);
             body2D.AddTorque(-10);
 
             //使用特效
@@ -307,7 +307,7 @@ public class IceCubeCtrl : MonoBehaviour
         {
             //持續
             body2D.velocity = new Vector2(body2D.velocity.x, 0);
-            body2D.AddForce((Vector2)(Vector3.up * BounceUpPower));
+            body2D.AddForce(Vector3.up * BounceUpPower);
         }
     }
 
@@ -337,8 +337,8 @@ public class IceCubeCtrl : MonoBehaviour
                 break;
             //其他-血量
             case nameof(ObjType.Hp):
-                int hpAatk = GameController.instance.GetHp(collision.transform).addHp;
-                AddJumpCount(hpAatk,true);
+                int addHp = GameController.instance.GetHp(collision.transform).addHp;
+                AddJumpCount(addHp,true);
                 GameController.instance.RemoveObj(collision.gameObject);
                 K_EffectController.UseEffect(K_EffectType.Hp, transform.position);
                 K_AudioManager.Play(K_AudioType.Hp);
