@@ -28,7 +28,7 @@ public class IceCubeCtrl : MonoBehaviour
 
     private K_PrefabRecycle mOtherPR = new K_PrefabRecycle("ScenesObj/Other/Prefab",    //物件-其他
         new string[] { "AddJump" });
-    private K_PrefabRecycle mEffectPR = new K_PrefabRecycle("Effect/Prefab",    //物件-效果
+    private K_PrefabRecycle mEffectPR = new K_PrefabRecycle(K_PubType.EffectPath,    //物件-效果
         new string[] { "JumpLeft", "JumpRight" });
     #endregion 
 

@@ -27,7 +27,7 @@ public class K_AudioManager
 
         for (int i = 0; i < clip.Length; i++)
         {
-            clip[i] = Resources.Load<AudioClip>("Sound/" + array[i]);
+            clip[i] = Resources.Load<AudioClip>(K_PubType.AudioPath + "/" + array[i]);
         }
 
 

@@ -18,7 +18,7 @@ public class K_BuffManager
 
     public static void Initial(int createAmount)
     {
-        mEffect = new K_PrefabRecycle("Effect/Buff/Prefab", Enum.GetNames(typeof(K_BuffEffectType)));
+        mEffect = new K_PrefabRecycle(K_PubType.BuffEffectPath, Enum.GetNames(typeof(K_BuffEffectType)));
         mEffect.Create(createAmount);
     }
 

@@ -149,7 +149,7 @@ public class K_Controller : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
-        AsyncOperation async = SceneManager.LoadSceneAsync("Battle");
+        AsyncOperation async = SceneManager.LoadSceneAsync(K_Data.SceneName);
 
         while (async.isDone == false)
         {

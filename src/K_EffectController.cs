@@ -7,7 +7,7 @@ public class K_EffectController
 
     public static void Initial(int createAmount)
     {
-        mEffect = new K_PrefabRecycle("Effect/Prefab", Enum.GetNames(typeof(K_EffectType)));
+        mEffect = new K_PrefabRecycle(K_PubType.EffectPath, Enum.GetNames(typeof(K_EffectType)));
 
         mEffect.Create(createAmount);
     }

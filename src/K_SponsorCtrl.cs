@@ -13,7 +13,7 @@ public class K_SponsorCtrl : MonoBehaviour {
     /// in list order.
     /// </summary>
     private IEnumerator IE_Download() {
-        WWW wwwSponsor = new WWW("https://drive.google.com/file/d/SPONSOR_FILE_ID/view?usp=sharing".ChangeDownloadUrl());
+        WWW wwwSponsor = new WWW(K_Data.SponsorUrl.ChangeDownloadUrl());
 
         yield return wwwSponsor;
 
