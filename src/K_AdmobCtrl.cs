@@ -107,11 +107,6 @@ public class K_AdmobCtrl : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-
-        double amount = args.Amount;
-
-
         mVideoAction();
     }
 }

@@ -27,8 +27,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class BannerView
@@ -67,7 +65,7 @@ namespace GoogleMobileAds.Api
         {
             mLoaded = false;
             Debug.Log("Ad: rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
