@@ -107,8 +107,6 @@ public class K_AssetBundleCtrl : MonoBehaviour
             Debug.LogError("未找到此AssetBundle請檢查");
             return null;
         }
-        T target = assetBundleDic[name].LoadAsset(name) as T;
-
-        return target;
+        return assetBundleDic[name].LoadAsset(name) as T;
     }
 }

@@ -38,12 +38,12 @@ public class K_AudioManager
 
     public static AudioSource Play(K_AudioType value)
     {
-        return Play(clip[((int)value)], Vector3.zero, 1f);
+        return Play(clip[(int)value], Vector3.zero, 1f);
     }
 
     public static AudioSource Play(K_AudioType value, Vector3 point)
     {
-        return Play(clip[((int)value)], point, 1f);
+        return Play(clip[(int)value], point, 1f);
     }
 
     public static AudioSource Play(AudioClip clip, Vector3 point, float pitch)

@@ -78,9 +78,7 @@ public class K_BarBase<PlayerData, Data> : K_DragItemBase
         }
         else
         {
-            var target = K_Timer.CreateTimeEnd(timeMax, EndAction, ProcessAction);
-
-            timer = target;
+            timer = K_Timer.CreateTimeEnd(timeMax, EndAction, ProcessAction);
 
             StartAction(timeMax);
         }
