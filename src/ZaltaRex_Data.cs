@@ -10,6 +10,6 @@ public delegate void K_ActionDelegate();
 public delegate void K_ActionDelegate<T1>(T1 obj1);
 public delegate void K_ActionDelegate<T1, T2>(T1 obj1, T2 obj2);
 public delegate void K_ActionDelegate<T1, T2, T3>(T1 obj1, T2 obj2, T3 obj3);
-public delegate void K_ActionDataDelegate<K_ActionDataAttributeData>(K_ActionDataAttributeData data);
+public delegate void K_ActionDataDelegate<T1>(T1 data);
 public delegate T1 K_ActionReDelegate<T1>(T1 obj1);
 public delegate T1 K_ActionReDelegate<T1, T2, T3>(T1 obj1, T2 obj2, T3 obj3);
